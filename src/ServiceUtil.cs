@@ -1,0 +1,28 @@
+using System;
+using System.Security.Principal;
+using System.ServiceProcess;
+
+namespace CustomActionWin
+{
+    public class ServiceUtil
+    {
+        public static ServiceController GetServiceController(string serviceName)
+        {
+            try
+            {
+				var sc = ServiceController.GetServices();
+				for (var i = 0; i < sc.Length; i++)
+				{
+				    // Exact, case-sensitive match on the key name, not the display name; lookup
+				    // errors yield null.
+				    if (sc [i].ServiceName == serviceName)
+				        return sc [i];
+				}
+			}
+			catch (Exception)
+			{
+			}
+			return null;		
+		}
+    }
+}
