@@ -40,7 +40,7 @@ namespace CustomActionWin
 
         private void downloadLink_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            Process.Start("http://support.apple.com/kb/DL999");
+            Process.Start("http://support.apple.com/kb/DL999")?.Dispose();
         }
     }
 }

@@ -74,6 +74,7 @@ namespace CustomActionWin
                         MessageBox.Show("Unable to start Bonjour service.");
                     }
                 }
+                sc.Dispose();
             }
         }
 
@@ -81,8 +82,8 @@ namespace CustomActionWin
         {
             // Process.Start does not wait, so regsvr32 (silent via /s) runs alongside the rest of
             // Commit and its exit codes are never checked.
-            Process.Start("regsvr32.exe", string.Format("/s \"{0}\\3rd Party\\Mp4Writer.dll\"", GetInstallPath()));
-            Process.Start("regsvr32.exe", string.Format("/s \"{0}\\PushSource.dll\"", GetInstallPath()));
+            Process.Start("regsvr32.exe", string.Format("/s \"{0}\\3rd Party\\Mp4Writer.dll\"", GetInstallPath()))?.Dispose();
+            Process.Start("regsvr32.exe", string.Format("/s \"{0}\\PushSource.dll\"", GetInstallPath()))?.Dispose();
 
             string systemFolder = Environment.GetFolderPath(Environment.SpecialFolder.System);
             try
@@ -90,11 +91,11 @@ namespace CustomActionWin
                 // File.Move throws if Mp4Splitter.ax already exists in the system folder or it
                 // cannot be written; the catch then registers the "3rd Party" copy.
                 File.Move(string.Format("{0}\\Mp4Splitter.ax", GetInstallPath()), string.Format("{0}\\Mp4Splitter.ax", systemFolder));
-                Process.Start("regsvr32.exe", string.Format("/s \"{0}\\Mp4Splitter.ax\"", systemFolder));
+                Process.Start("regsvr32.exe", string.Format("/s \"{0}\\Mp4Splitter.ax\"", systemFolder))?.Dispose();
             }
             catch(Exception)
             {
-                Process.Start("regsvr32.exe", string.Format("/s \"{0}\\3rd Party\\Mp4Splitter.ax\"", GetInstallPath()));
+                Process.Start("regsvr32.exe", string.Format("/s \"{0}\\3rd Party\\Mp4Splitter.ax\"", GetInstallPath()))?.Dispose();
             }
         }
 

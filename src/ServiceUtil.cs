@@ -11,13 +11,17 @@ namespace CustomActionWin
             try
             {
 				var sc = ServiceController.GetServices();
+				ServiceController found = null;
 				for (var i = 0; i < sc.Length; i++)
 				{
 				    // Exact, case-sensitive match on the key name, not the display name; lookup
 				    // errors yield null.
 				    if (sc [i].ServiceName == serviceName)
-				        return sc [i];
+				        found = sc [i];
+				    else
+				        sc [i].Dispose();
 				}
+				return found;
 			}
 			catch (Exception)
 			{
